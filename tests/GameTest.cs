@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a reset scene, a save file of its own and the scripts' statics as a fresh
+/// start has them; it then plays through Scene and the host's commands as the program does.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    // The scripts' statics as the first test found them, before any game code ran.
+    static Dictionary<FieldInfo, object> fresh;
+
+    protected GameTest()
+    {
+        Engine.Reset();
+        if (fresh == null) {
+            fresh = new Dictionary<FieldInfo, object>();
+            foreach (Type type in typeof(systemScript).Assembly.GetTypes()) {
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+                    if (type.IsSubclassOf(typeof(MonoBehaviour)) && !f.IsLiteral) {
+                        fresh[f] = f.GetValue(null);
+                    }
+                }
+            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> f in fresh) {
+            f.Key.SetValue(null, f.Value is Array a ? a.Clone() : f.Value);
+        }
+        PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+    }
+
+    public void Dispose()
+    {
+        File.Delete(PlayerPrefs.file);
+    }
+
+    protected static void Start()
+    {
+        Scene.Build();
+        Engine.RunFrame();
+    }
+
+    protected static string Do(string command)
+    {
+        return Program.Do(command);
+    }
+
+    protected static systemScript Sys { get { return GameObject.Find("system").GetComponent<systemScript>(); } }
+    protected static GameObject Player { get { return GameObject.Find("Player"); } }
+    protected static cameraBaseScript Cam { get { return Player.GetComponent<cameraBaseScript>(); } }
+    protected static Flags Events { get { return GameObject.Find("texts").GetComponent<Flags>(); } }
+    protected static tileScript Tile(int x, int z) { return systemScript.tiles[x, z].GetComponent<tileScript>(); }
+}
