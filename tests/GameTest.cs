@@ -46,6 +46,23 @@ public abstract class GameTest : IDisposable
         Engine.RunFrame();
     }
 
+    /// <summary>Starts from a save: the first colours unlocked, the story step, the map and tile.</summary>
+    protected static void Continue(int story, int map, int x, int z, int colours, int paintLevel = 2, int maxCost = 50)
+    {
+        for (int i = 0; i < 8; i++) {
+            PlayerPrefs.SetInt("usableColor" + i, i < colours ? 1 : 0);
+            PlayerPrefs.SetInt("colorExist" + i, i < colours ? 1 : 0);
+        }
+        PlayerPrefs.SetInt("story", story);
+        PlayerPrefs.SetInt("maxCost", maxCost);
+        PlayerPrefs.SetInt("mapNum", map);
+        PlayerPrefs.SetInt("paintLevel", paintLevel);
+        PlayerPrefs.SetInt("n10", x);
+        PlayerPrefs.SetInt("n1", z);
+        PlayerPrefs.Save();
+        Start();
+    }
+
     protected static string Do(string command)
     {
         return Program.Do(command);
@@ -55,5 +72,7 @@ public abstract class GameTest : IDisposable
     protected static GameObject Player { get { return GameObject.Find("Player"); } }
     protected static cameraBaseScript Cam { get { return Player.GetComponent<cameraBaseScript>(); } }
     protected static Flags Events { get { return GameObject.Find("texts").GetComponent<Flags>(); } }
+    protected static string EventText { get { return Events.texts.transform.FindChild("Text").GetComponent<UnityEngine.UI.Text>().text; } }
+    protected static (int, int) TileOf(GameObject g) { return ((int)(g.transform.position.x + 0.5f), (int)(g.transform.position.z + 0.5f)); }
     protected static tileScript Tile(int x, int z) { return systemScript.tiles[x, z].GetComponent<tileScript>(); }
 }

@@ -1,11 +1,8 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class StartTests : GameTest
 {
-    static string EventText { get { return Events.texts.transform.FindChild("Text").GetComponent<Text>().text; } }
-
     [Fact]
     public void NewGamePlaysTheOpeningUntilTheTutorialEnemyIsOnTheMap()
     {
@@ -37,19 +34,7 @@ public class StartTests : GameTest
     [Fact]
     public void ContinueRestoresTheSave()
     {
-        for (int i = 0; i < 8; i++) {
-            PlayerPrefs.SetInt("usableColor" + i, i < 4 ? 1 : 0);
-            PlayerPrefs.SetInt("colorExist" + i, i < 4 ? 1 : 0);
-        }
-        PlayerPrefs.SetInt("story", 2);
-        PlayerPrefs.SetInt("maxCost", 70);
-        PlayerPrefs.SetInt("mapNum", 56);
-        PlayerPrefs.SetInt("paintLevel", 3);
-        PlayerPrefs.SetInt("n10", 12);
-        PlayerPrefs.SetInt("n1", 8);
-        PlayerPrefs.Save();
-
-        Start();
+        Continue(2, 56, 12, 8, 4, 3, 70);
 
         Assert.False(Flags.on_event);
         Assert.Equal(2, Flags.story);
