@@ -18,6 +18,12 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        Reset();
+        PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+    }
+
+    static void Reset()
+    {
         Engine.Reset();
         if (fresh == null) {
             fresh = new Dictionary<FieldInfo, object>();
@@ -32,7 +38,6 @@ public abstract class GameTest : IDisposable
         foreach (KeyValuePair<FieldInfo, object> f in fresh) {
             f.Key.SetValue(null, f.Value is Array a ? a.Clone() : f.Value);
         }
-        PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
     }
 
     public void Dispose()
@@ -44,6 +49,15 @@ public abstract class GameTest : IDisposable
     {
         Scene.Build();
         Engine.RunFrame();
+    }
+
+    /// <summary>A second start of the program, from the same save file.</summary>
+    protected static void Restart()
+    {
+        PlayerPrefs.Save();
+        Reset();
+        PlayerPrefs.file = PlayerPrefs.file;
+        Start();
     }
 
     /// <summary>Starts from a save: the first colours unlocked, the story step, the map and tile.</summary>
