@@ -73,4 +73,84 @@ public class StoryTests : GameTest
         Clicks(5);
         Assert.Equal(plays, GameObject.Find("boss12(Clone)") != null);
     }
+
+    [Fact]
+    public void DefeatingTheTutorialEnemyLeadsToStoryOneOnMap56()
+    {
+        Start();
+        Clicks(13);
+        GameObject enemy = GameObject.Find("tutorialEnemy(Clone)");
+        Burn(8, 4, 10, 6);
+        for (int i = 0; i < 100 && !Flags.on_event; i++) {
+            Do("wait 1");
+        }
+        Assert.Contains("text: Well done.", Do("show"));
+        Clicks(3);
+        Assert.False(Flags.on_event);
+        Assert.Equal((1, 56), (Flags.story, systemScript.mapNum));
+        Assert.Equal((10, 5), TileOf(Player));
+        Assert.Equal((1, 56, 10, 5), (PlayerPrefs.GetInt("story"), PlayerPrefs.GetInt("mapNum"), PlayerPrefs.GetInt("n10"), PlayerPrefs.GetInt("n1")));
+    }
+
+    [Theory]
+    [InlineData(37, "A", 27, 2, "boss13(Clone)")]
+    [InlineData(37, "A", 27, 3, null)]
+    [InlineData(25, "A", 15, 3, "LayerdEnemy014_e005(Clone)")]
+    [InlineData(25, "A", 15, 4, null)]
+    [InlineData(66, "S", 65, 4, "LayerdEnemy016_e007(Clone)")]
+    [InlineData(66, "S", 65, 5, null)]
+    public void MapEventsPlayAtTheirStoryStepAndPlaceTheirBoss(int from, string key, int map, int story, string boss)
+    {
+        if (key == "A") {
+            Continue(story, from, 2, 10, 8, 7);
+        } else {
+            Continue(story, from, 10, 2, 8, 7);
+        }
+        Do("hold " + key + " 30");
+        Assert.Equal(map, systemScript.mapNum);
+        Assert.Equal(boss != null, Flags.on_event);
+        Clicks(6);
+        Assert.False(Flags.on_event);
+        Assert.Equal(boss != null, boss != null && GameObject.Find(boss) != null);
+    }
+
+    [Theory]
+    [InlineData(5, 2, 4, 2, 4)]
+    [InlineData(7, 2, 5, 3, 4)]
+    [InlineData(10, 3, 6, 4, 4)]
+    [InlineData(12, 4, 7, 5, 4)]
+    public void BossDefeatsPlayTheirEventsAndUnlockAColour(int boss, int story, int colour, int storyAfter, int paintLevel)
+    {
+        Continue(story, 56, 17, 17, colour, paintLevel);
+        GameObject enemy = Object.Instantiate(Events.eventObjects[boss], new Vector3(3, 0.5f, 3), Quaternion.identity);
+        Cam.setHp(500);
+        for (int i = 0; i < 2000 && !Flags.on_event; i++) {
+            (int x, int z) = TileOf(enemy);
+            Tile(x, z).getTypes()[1] = Tile(x, z).getTypes()[2] = Tile(x, z).getTypes()[3] = boss == 12 ? 2 : 7;
+            Do("wait 1");
+        }
+        Clicks(4);
+        Assert.Contains("hp 200", Do("show"));
+        Assert.False(Flags.on_event);
+        Assert.True(Flags.usableColor[colour] && Flags.colorExist[colour]);
+        Assert.Equal((storyAfter, paintLevel + 1), (Flags.story, systemScript.paintLevel));
+        Assert.Null(GameObject.Find(Events.eventObjects[boss].name + "(Clone)"));
+    }
+
+    [Fact]
+    public void TheShellBossOf15ReleasesTheSecond()
+    {
+        Continue(3, 56, 17, 17, 6, 5);
+        GameObject enemy = Object.Instantiate(Events.eventObjects[8], new Vector3(3, 0.5f, 3), Quaternion.identity);
+        for (int i = 0; i < 2000 && !Flags.on_event; i++) {
+            Tile(TileOf(enemy).Item1, TileOf(enemy).Item2).getTypes()[3] = 7;
+            Do("wait 1");
+        }
+        Assert.Equal((11, 9), TileOf(Player));
+        Assert.Equal((10, 10), TileOf(GameObject.Find("boss15(Clone)")));
+        Clicks(3);
+        Assert.False(Flags.on_event);
+        Assert.Null(GameObject.Find("LayerdEnemy014_e005(Clone)"));
+        Assert.Equal(3, Flags.story);
+    }
 }
