@@ -55,6 +55,9 @@ public class cameraBaseScript : MonoBehaviour {
         if (!systemScript.paint_isOpen && !Flags.on_event) {
             move();
             cameraRotate();
+        } else {
+            // Events move the player while play is paused; the next step starts from there.
+            beforeP = transform.position;
         }
     }
 

@@ -61,6 +61,19 @@ public class StoryTests : GameTest
         Assert.Equal(9, Object.FindObjectsOfType<enemyScript>().Count);
     }
 
+    [Fact]
+    public void AMoveByAnEventIsNoStepToBeFlungAlong()
+    {
+        Continue(1, 59, 10, 3, 3);
+        for (int i = 0; i < 3; i++) {
+            Tile(10, 11).setTypeLayer(5);
+        }
+        Events.events(591);
+        Clicks(5);
+        Do("wait 5");
+        Assert.Equal((10, 11), TileOf(Player));
+    }
+
     [Theory]
     [InlineData(4, true)]
     [InlineData(5, false)]
