@@ -7,11 +7,7 @@ public class EffectTests : GameTest
     [Fact]
     public void ThunderFlashesInTheLastThirdOfNinetyFramesOverItsLevel()
     {
-        Continue(1, 56, 10, 10, 8);
-        tileScript t = Tile(2, 2);
-        t.Start();
-        t.setLevel(3);
-        t.setType(7);
+        tileScript t = Prepared(7, 3, "---");
         Do("wait 122");
         GameObject bolt = t.thunder.GetComponent<thunderScript>().thunder;
         string frames = "";
@@ -26,11 +22,7 @@ public class EffectTests : GameTest
     [Fact]
     public void WindDriftsBackBetweenItsHeights()
     {
-        Continue(1, 56, 10, 10, 8);
-        tileScript t = Tile(2, 2);
-        t.Start();
-        t.setLevel(3);
-        t.setType(5);
+        tileScript t = Prepared(5, 3, "---");
         t.wind[0].transform.position = new Vector3(2, 0f, 2);
         t.wind[1].transform.position = new Vector3(2, 1.7f, 2);
         Do("wait 40");

@@ -10,13 +10,6 @@ public class EnemyTests : GameTest
 
     static float Bar(GameObject enemy) { return enemy.GetComponent<enemyScript>().hpBar.transform.localScale.x; }
 
-    static void Layers(int x, int z, string layers)
-    {
-        for (int i = 0; i < 3; i++) {
-            Tile(x, z).getTypes()[i + 1] = layers[i] == '-' ? -1 : layers[i] - '0';
-        }
-    }
-
     static GameObject Attack(int type)
     {
         GameObject[] boss = Events.eventObjects;
@@ -87,7 +80,7 @@ public class EnemyTests : GameTest
     {
         Continue(1, 56, 10, 10, 8);
         GameObject enemy = Spawn(Events.normalEnemies[type], 2, 2);
-        Layers(2, 2, layers);
+        SetLayers(Tile(2, 2), layers);
         Do("wait 10");
         Assert.Equal(bar, Bar(enemy), 2);
     }
@@ -97,7 +90,7 @@ public class EnemyTests : GameTest
     {
         Continue(1, 56, 10, 10, 3);
         Spawn(Events.eventObjects[1], 2, 2);
-        Layers(2, 2, "777");
+        SetLayers(Tile(2, 2), "777");
         Do("wait 17");
         Assert.Null(GameObject.Find("tutorialEnemy(Clone)"));
         Assert.Equal(51, Flags.maxCost);
@@ -121,7 +114,7 @@ public class EnemyTests : GameTest
 
         Object.Destroy(touching);
         Spawn(Events.eventObjects[1], 10, 7);
-        Layers(10, 8, "-22");
+        SetLayers(Tile(10, 8), "-22");
         Do("wait 100");
         Assert.Equal((10, 8), TileOf(GameObject.Find("tutorialEnemy(Clone)")));
         Assert.Equal(-1, Tile(10, 8).getTypes()[2]);

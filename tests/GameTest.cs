@@ -88,5 +88,27 @@ public abstract class GameTest : IDisposable
     protected static Flags Events { get { return GameObject.Find("texts").GetComponent<Flags>(); } }
     protected static string EventText { get { return Events.texts.transform.FindChild("Text").GetComponent<UnityEngine.UI.Text>().text; } }
     protected static (int, int) TileOf(GameObject g) { return ((int)(g.transform.position.x + 0.5f), (int)(g.transform.position.z + 0.5f)); }
+    /// <summary>Writes a tile's three layer slots, "-" an empty one.</summary>
+    protected static void SetLayers(tileScript t, string layers)
+    {
+        for (int i = 0; i < 3; i++) {
+            t.getTypes()[i + 1] = layers[i] == '-' ? -1 : layers[i] - '0';
+        }
+    }
+
+    /// <summary>A plain tile of map 56 (started at story 1 when it is not yet) set anew to a base element, level and layers.</summary>
+    protected static tileScript Prepared(int baseType, int level, string layers, int x = 2)
+    {
+        if (GameObject.Find("system") == null) {
+            Continue(1, 56, 10, 10, 8);
+        }
+        tileScript t = Tile(x, 2);
+        t.Start();
+        t.setLevel(level);
+        t.setType(baseType);
+        SetLayers(t, layers);
+        return t;
+    }
+
     protected static tileScript Tile(int x, int z) { return systemScript.tiles[x, z].GetComponent<tileScript>(); }
 }

@@ -3,20 +3,6 @@ using Xunit;
 
 public class TileTests : GameTest
 {
-    // A plain tile of map 56 set to a base element, level and layers ("-" an empty slot).
-    static tileScript Prepared(int baseType, int level, string layers)
-    {
-        Continue(1, 56, 10, 10, 8);
-        tileScript t = Tile(2, 2);
-        t.Start();
-        t.setLevel(level);
-        t.setType(baseType);
-        for (int i = 0; i < 3; i++) {
-            t.getTypes()[i + 1] = layers[i] == '-' ? -1 : layers[i] - '0';
-        }
-        return t;
-    }
-
     static string Layers(tileScript t)
     {
         string s = "";
@@ -92,18 +78,18 @@ public class TileTests : GameTest
         // The base counts its level: rock 3 against fire 2.
         Assert.Equal(1, t.getTileType());
 
-        t = Prepared(2, 2, "-22");
+        t = Prepared(2, 2, "-22", 3);
         Do("wait 121");
         Assert.Equal(2, t.getTileType());
         Assert.True(t.fire.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(3f, t.fire.GetComponent<ParticleSystem>().startLifetime);
-        Assert.Equal("2", Do("show").Split('\n')[2 + 19 - 2].Substring(2, 1));
+        Assert.Equal("2", Do("show").Split('\n')[2 + 19 - 2].Substring(3, 1));
 
-        t = Prepared(4, 2, "---");
+        t = Prepared(4, 2, "---", 4);
         Assert.True(t.wood[0].activeSelf && !t.wood[1].activeSelf);
-        t = Prepared(5, 2, "---");
+        t = Prepared(5, 2, "---", 5);
         Assert.True(t.wind[1].activeSelf && !t.wind[2].activeSelf);
-        t = Prepared(3, 2, "---");
+        t = Prepared(3, 2, "---", 6);
         Assert.Equal(8f, t.water.GetComponent<ParticleSystem>().startLifetime);
     }
 }
