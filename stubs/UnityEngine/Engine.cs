@@ -37,7 +37,7 @@ namespace UnityEngine
             while (more) {
                 more = false;
                 foreach (MonoBehaviour b in behaviours.ToArray()) {
-                    if (!b.started && Alive(b)) {
+                    if (!b.started && b.gameObject.activeInHierarchy) {
                         b.started = true;
                         more = true;
                         Send(b, "Start", null);
@@ -45,7 +45,7 @@ namespace UnityEngine
                 }
             }
             foreach (MonoBehaviour b in behaviours.ToArray()) {
-                if (b.started && Alive(b)) {
+                if (b.started && b.gameObject.activeInHierarchy) {
                     Send(b, "Update", null);
                 }
             }
@@ -59,8 +59,6 @@ namespace UnityEngine
             PlayerPrefs.Save();
             frameCount++;
         }
-
-        static bool Alive(Component c) { return c.gameObject.activeInHierarchy && c.gameObject.components.Contains(c); }
 
         static void Triggers()
         {
