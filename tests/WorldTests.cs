@@ -19,6 +19,10 @@ public class WorldTests : GameTest
         Assert.Equal((47, (17, 10)), (systemScript.mapNum, TileOf(Player)));
         Do("hold D 30");
         Assert.Equal((57, (3, 10)), (systemScript.mapNum, TileOf(Player)));
+        // No map lies east of 57: its wall holds the player on the map.
+        Do("hold D 300");
+        Assert.Equal((57, (17, 10)), (systemScript.mapNum, TileOf(Player)));
+        Do("hold A 120");
         Do("hold S 160");
         Assert.Equal((56, (10, 17)), (systemScript.mapNum, TileOf(Player)));
     }
