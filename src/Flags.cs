@@ -89,6 +89,7 @@ public class Flags : MonoBehaviour {
         //マップイベント
         switch (n) {
             case -1:
+                exitEvent();
                 break;
 
             case 0:

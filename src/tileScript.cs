@@ -565,12 +565,12 @@ public class tileScript : MonoBehaviour {
 	
 	//属性の積み上げ
 	private void addLayer(int n){
-		// This loop fills the first empty slot, but the shift below then drops slot 1 and writes n
-		// on top. As a result the newest element always ends up in slot 3.
+		// This loop fills the first empty slot; only when all three are full does the shift below
+		// drop slot 1 and write n on top in slot 3.
 		for(int i=1;i<4;i++){ // 空いている最初の層にnを入れる
 			if(types[i]<0){
 				types[i]=n;
-				break;
+				return;
 			}
 		}
 		for(int i=1;i<3;i++){ // 層を一つずつ下へずらす
@@ -581,9 +581,9 @@ public class tileScript : MonoBehaviour {
 	
 	//属性の上から消す工程
 	public void reduceLayer(){
-		// Clears the lowest occupied layer, slot 1 first. Only one layer is cleared per call, and
+		// Clears the highest occupied layer, slot 3 first. Only one layer is cleared per call, and
 		// nothing happens if all slots are empty.
-		for(int i=1;i<4;i++){
+		for(int i=3;i>=1;i--){
 			if(types[i]>0){
 				types[i] = -1;
 				break;

@@ -114,11 +114,11 @@ public class EnemyTests : GameTest
 
         Object.Destroy(touching);
         Spawn(Events.eventObjects[1], 10, 7);
-        SetLayers(Tile(10, 8), "-22");
+        SetLayers(Tile(10, 8), "24-");
         Do("wait 100");
         Assert.Equal((10, 8), TileOf(GameObject.Find("tutorialEnemy(Clone)")));
         Assert.Equal(-1, Tile(10, 8).getTypes()[2]);
-        Assert.Equal(2, Tile(10, 8).getTypes()[3]);
+        Assert.Equal(2, Tile(10, 8).getTypes()[1]);
     }
 
     [Fact]
@@ -127,8 +127,8 @@ public class EnemyTests : GameTest
         Continue(1, 56, 10, 10, 3);
         GameObject rock = Fire(2, 10, 14, 180);
         Do("wait 59");
-        Assert.Equal(2, Tile(10, 12).getTypes()[3]);
-        Assert.Equal(-1, Tile(10, 14).getTypes()[3]);
+        Assert.Equal(2, Tile(10, 12).getTypes()[1]);
+        Assert.Equal(-1, Tile(10, 14).getTypes()[1]);
         Assert.Equal(200f, Cam.hpBar.GetComponent<RectTransform>().sizeDelta.x, 3);
         Do("wait 2");
         Assert.Equal(180f, Cam.hpBar.GetComponent<RectTransform>().sizeDelta.x, 3);
@@ -158,13 +158,13 @@ public class EnemyTests : GameTest
         Fire(3, 4, 4, 0);
         Fire(7, 14, 14, 0);
         Do("wait 6");
-        Assert.Equal(7, Tile(13, 14).getTypes()[3]);
-        Assert.Equal(7, Tile(14, 15).getTypes()[3]);
-        Assert.Equal(-1, Tile(14, 14).getTypes()[3]);
-        Assert.Equal(-1, Tile(3, 3).getTypes()[3]);
+        Assert.Equal(7, Tile(13, 14).getTypes()[1]);
+        Assert.Equal(7, Tile(14, 15).getTypes()[1]);
+        Assert.Equal(-1, Tile(14, 14).getTypes()[1]);
+        Assert.Equal(-1, Tile(3, 3).getTypes()[1]);
         Do("wait 55");
-        Assert.Equal(3, Tile(3, 3).getTypes()[3]);
-        Assert.Equal(3, Tile(5, 5).getTypes()[3]);
+        Assert.Equal(3, Tile(3, 3).getTypes()[1]);
+        Assert.Equal(3, Tile(5, 5).getTypes()[1]);
         Assert.Null(GameObject.Find("attack7(Clone)"));
         Assert.Equal(0.25f, GameObject.Find("attack3(Clone)").transform.localScale.x, 2);
     }
@@ -182,7 +182,7 @@ public class EnemyTests : GameTest
         Assert.Null(GameObject.Find("attack2(Clone)"));
         // The last thunder follows the player, paints thunder and flashes from frame 61 to 90.
         Assert.True(chaser.transform.position.x < 13.5f && chaser.transform.position.z > 12.5f);
-        Assert.Equal(7, Tile(14, 13).getTypes()[3]);
+        Assert.Equal(7, Tile(14, 13).getTypes()[1]);
         Do("wait 300");
         Assert.NotNull(GameObject.Find("attack61(Clone)"));
         Do("hold W 40");

@@ -85,7 +85,7 @@ public class PaintTests : GameTest
         Assert.Equal('+', screen.Split('\n')[2 + 19 - 10][9]);
         Do("press layer0");
         Do("wait 30");
-        Assert.Equal(-1, Tile(9, 10).getTypes()[3]);
+        Assert.Equal(-1, Tile(9, 10).getTypes()[1]);
 
         Do("wait 270");
         Assert.Contains("layer0* 0", Do("show"));
@@ -97,9 +97,9 @@ public class PaintTests : GameTest
         Assert.Null(GameObject.Find("masicEffect(Clone)"));
         Do("wait 1");
         Assert.NotNull(GameObject.Find("masicEffect(Clone)"));
-        Assert.Equal(-1, Tile(9, 10).getTypes()[3]);
+        Assert.Equal(-1, Tile(9, 10).getTypes()[1]);
         Do("wait 1");
-        Assert.Equal(2, Tile(9, 10).getTypes()[3]);
+        Assert.Equal(2, Tile(9, 10).getTypes()[1]);
         Assert.Equal(staffY, Sys.staff.transform.position.y, 3);
         Do("wait 1");
         Assert.Contains("layer0* 100", Do("show"));

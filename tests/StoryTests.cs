@@ -74,6 +74,15 @@ public class StoryTests : GameTest
         Assert.Equal((10, 11), TileOf(Player));
     }
 
+    [Fact]
+    public void EventMinusOneEndsAtOnceAndGivesThePlayBack()
+    {
+        Continue(1, 56, 10, 10, 3);
+        Events.events(-1);
+        Assert.False(Flags.on_event);
+        Assert.True(Events.statases.activeSelf && Events.layeres.activeSelf);
+    }
+
     [Theory]
     [InlineData(4, true)]
     [InlineData(5, false)]
