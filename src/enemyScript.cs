@@ -403,8 +403,8 @@ public class enemyScript : MonoBehaviour {
 		int x = (int)(transform.position.x+0.5f);
 		int z = (int)(transform.position.z+0.5f);
 
-		// Tile effects only apply inside the map bounds; off the map the speed and slip state are
-		// left as they were.
+		// Tile effects only apply inside the map bounds; off the map the speed is left as it was and
+		// a slide ends.
 		if (x >= 0 && x < systemScript.mapX && z >= 0 && z < systemScript.mapZ) {
 			
 			int tt = systemScript.tiles [x, z].GetComponent<tileScript>().getTileType();
@@ -507,6 +507,8 @@ public class enemyScript : MonoBehaviour {
 			
 			beforeX = x;
 			beforeY = z;
+		} else {
+			slipping = false;
 		}
 		
 		// Saved for next frame's step vector and for undoing moves on blocking tiles.

@@ -152,7 +152,7 @@ public class systemScript : MonoBehaviour {
 			if (checkPaintArea(x,y) && paintTiles[x,y].activeInHierarchy) {
 				// Colour 0 erases, so it is always allowed; any other colour must keep the running
 				// total within Flags.maxCost.
-				if (selectedC == 0 || Flags.costs[selectedC] + Flags.cost <= Flags.maxCost) {
+				if (selectedC == 0 || Flags.costs[selectedC] - Flags.costs[paintPallet [paintPageNum, x, y]] + Flags.cost <= Flags.maxCost) {
 					paintTiles [x, y].GetComponent<Image> ().color = color [selectedC];
 					paintPallet [paintPageNum, x, y] = selectedC;
 					// Editing a pattern fully recharges its bar, so the new pattern has to wait
@@ -415,6 +415,7 @@ public class systemScript : MonoBehaviour {
 			}
 		}
 		paintTiles [3, 3].SetActive (false);
+		setPaintedColors ();
 		calcCost ();
 	}
 
@@ -561,6 +562,9 @@ public class systemScript : MonoBehaviour {
 	}
 
 	public void turnL() {
+		if (selectedLayer < 0) {
+			return;
+		}
 		int[,,] newPaintPallet = new int[7,7,7];
 		for (int j=0; j<7; j++) {
 			for (int k=0; k<7; k++) {
@@ -578,6 +582,9 @@ public class systemScript : MonoBehaviour {
 	}
 
 	public void turnR() {
+		if (selectedLayer < 0) {
+			return;
+		}
 		int[,,] newPaintPallet = new int[7,7,7];
 		for (int j=0; j<7; j++) {
 			for (int k=0; k<7; k++) {
