@@ -4,18 +4,18 @@ public class playerScript : MonoBehaviour {
 
 	private int lr;
 
-	private GameObject c;
+	private GameObject cam;
 
 	// Use this for initialization
 	void Start () {
 		lr = 0;
-		c = GameObject.Find ("Player").transform.FindChild ("Main Camera").gameObject;
+		cam = GameObject.Find ("Player").transform.FindChild ("Main Camera").gameObject;
 	}
 	
 	// Update is called once per frame
 	public void Update () {
 		// Faces the camera flat at its own height as a billboard.
-		Vector3 target = new Vector3 (c.transform.position.x, transform.position.y, c.transform.position.z);
+		Vector3 target = new Vector3 (cam.transform.position.x, transform.position.y, cam.transform.position.z);
 		transform.LookAt (target);
 		
 
