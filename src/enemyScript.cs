@@ -526,22 +526,22 @@ public class enemyScript : MonoBehaviour {
 				switch (type) {
 				
 				case 2:
-					GameObject missile2 =  Instantiate (attackObj, transform.position, transform.rotation) as GameObject;
+					GameObject missile2 =  Instantiate (attackObj, transform.position, transform.rotation);
 					missile2.transform.LookAt (player.transform.position);
 					missile2.GetComponent<enemyAttackScript> ().setdefaultR (missile2.transform.rotation);
 					break;
 				case 3:
-					GameObject Lgun =  Instantiate (attackObj, transform.position, transform.rotation) as GameObject;
+					GameObject Lgun =  Instantiate (attackObj, transform.position, transform.rotation);
 					Lgun.transform.Rotate (90, 0, 0);
 					break;
 				
 				case 4:
-					GameObject kagi =  Instantiate (attackObj, transform.position, transform.rotation) as GameObject;
+					GameObject kagi =  Instantiate (attackObj, transform.position, transform.rotation);
 					kagi.transform.LookAt (player.transform.position);
 					kagi.GetComponent<enemyAttackScript> ().setdefaultR (kagi.transform.rotation);
 					break;
 				case 5:
-					GameObject missile5 =  Instantiate (attackObj, transform.position, transform.rotation) as GameObject;
+					GameObject missile5 =  Instantiate (attackObj, transform.position, transform.rotation);
 					missile5.transform.LookAt (player.transform.position);
 					missile5.GetComponent<enemyAttackScript> ().setdefaultR (missile5.transform.rotation);
 					break;
@@ -559,11 +559,11 @@ public class enemyScript : MonoBehaviour {
 		} else if (type == 11) {
 			if (atkIntervalCounter > atkInterval) {
 				
-				GameObject lgun =  Instantiate (attackObj, transform.position, transform.rotation) as GameObject;
+				GameObject lgun =  Instantiate (attackObj, transform.position, transform.rotation);
 				lgun.transform.Rotate (90, 0, 0);
 				atkIntervalCounter = 0;
 			} else if (atkIntervalCounter % 90 == 0) {
-				GameObject missile = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile.transform.LookAt (player.transform.position);
 				missile.GetComponent<enemyAttackScript> ().setdefaultR (missile.transform.rotation);
@@ -575,7 +575,7 @@ public class enemyScript : MonoBehaviour {
 				Instantiate (attackObj2, transform.position, transform.rotation);
 				atkIntervalCounter = 0;
 			} else if (atkIntervalCounter % 150 == 0) {
-				GameObject missile = Instantiate (attackObj, transform.position, transform.rotation) as GameObject;
+				GameObject missile = Instantiate (attackObj, transform.position, transform.rotation);
 				
 				missile.transform.LookAt (player.transform.position);
 				missile.GetComponent<enemyAttackScript> ().setdefaultR (missile.transform.rotation);
@@ -584,7 +584,7 @@ public class enemyScript : MonoBehaviour {
 			
 			if (atkIntervalCounter > atkInterval) {
 				
-				GameObject missile1 = Instantiate (attackObj, transform.position, transform.rotation) as GameObject;
+				GameObject missile1 = Instantiate (attackObj, transform.position, transform.rotation);
 				
 				missile1.transform.LookAt (player.transform.position);
 				missile1.GetComponent<enemyAttackScript> ().setdefaultR (missile1.transform.rotation);
@@ -593,25 +593,25 @@ public class enemyScript : MonoBehaviour {
 				atkIntervalCounter = 0;
 			} else if (atkIntervalCounter % 300 == 0) {
 
-				GameObject missile2 = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile2 = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile2.transform.LookAt (player.transform.position);
 				missile2.GetComponent<enemyAttackScript> ().setdefaultR (missile2.transform.rotation);
 
 
-				GameObject missile3 = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile3 = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile3.transform.LookAt (player.transform.position);
 				missile3.transform.Rotate (0, 90, 0);
 				missile3.GetComponent<enemyAttackScript> ().setdefaultR (missile3.transform.rotation);
 
-				GameObject missile4 = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile4 = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile4.transform.LookAt (player.transform.position);
 				missile4.transform.Rotate (0, 180, 0);
 				missile4.GetComponent<enemyAttackScript> ().setdefaultR (missile4.transform.rotation);
 
-				GameObject missile5 = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile5 = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile5.transform.LookAt (player.transform.position);
 				missile5.transform.Rotate (0, 270, 0);
@@ -621,18 +621,18 @@ public class enemyScript : MonoBehaviour {
 
 			} else if (atkIntervalCounter % 150 == 0) {
 
-				GameObject missile2 = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile2 = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile2.transform.LookAt (player.transform.position);
 				missile2.GetComponent<enemyAttackScript> ().setdefaultR (missile2.transform.rotation);
 
-				GameObject missile3 = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile3 = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile3.transform.LookAt (player.transform.position);
 				missile3.transform.Rotate (0, -15, 0);
 				missile3.GetComponent<enemyAttackScript> ().setdefaultR (missile3.transform.rotation);
 
-				GameObject missile4 = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile4 = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile4.transform.LookAt (player.transform.position);
 				missile4.transform.Rotate (0, +15, 0);
@@ -646,7 +646,7 @@ public class enemyScript : MonoBehaviour {
 				Instantiate (attackObj2, transform.position, transform.rotation);
 				atkIntervalCounter = 0;
 			} else if (atkIntervalCounter % 120 == 0) {
-				GameObject missile = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile.transform.LookAt (player.transform.position);
 				// The counter doubles as the spin angle: 120, 240 degrees.
@@ -658,7 +658,7 @@ public class enemyScript : MonoBehaviour {
 
 				atkIntervalCounter = 0;
 			} else if (atkIntervalCounter % 30 == 0 && atkIntervalCounter < 100) {
-				GameObject missile = Instantiate (attackObj2, transform.position, transform.rotation) as GameObject;
+				GameObject missile = Instantiate (attackObj2, transform.position, transform.rotation);
 				
 				missile.transform.LookAt (player.transform.position);
 				missile.GetComponent<enemyAttackScript> ().setdefaultR (missile.transform.rotation);
@@ -739,7 +739,7 @@ public class enemyScript : MonoBehaviour {
 
 	private void setHpBar(){
 		// Bar width is hp share times 12: 50 of 100 hp gives 6.
-		hpBar.transform.localScale = new Vector3((float)hp / (float)maxhp * maxHpWidth, hpBar.transform.localScale.y , hpBar.transform.localScale.z);
+		hpBar.transform.localScale = new Vector3((float)hp / maxhp * maxHpWidth, hpBar.transform.localScale.y , hpBar.transform.localScale.z);
 	}
 
 	void OnTriggerStay (Collider other){

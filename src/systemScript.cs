@@ -207,7 +207,7 @@ public class systemScript : MonoBehaviour {
 		for (int i=0; i<mapX; i++) {
 			for(int j=0; j<mapZ; j++){
 				Vector3 pos = new Vector3(i,-0.4f,j);
-				tiles[i,j]=Instantiate (tile, pos, transform.rotation)as GameObject;
+				tiles[i,j]=Instantiate (tile, pos, transform.rotation);
 			}
 		}
 	}
@@ -227,13 +227,13 @@ public class systemScript : MonoBehaviour {
 			};
 			layers[i].GetComponent<Button>().onClick.AddListener(action);
 
-			layerBars[i]=Instantiate(layerBar, new Vector2(layers[i].transform.position.x-16,layers[i].transform.position.y-20), transform.rotation) as GameObject;
+			layerBars[i]=Instantiate(layerBar, new Vector2(layers[i].transform.position.x-16,layers[i].transform.position.y-20), transform.rotation);
 			layerBars[i].transform.SetParent(layers[i].transform);
 			layerBarPoint[i] = maxLayerBarPoint;
 
 			for (int k=0; k<7; k++) {
 				for(int l=0; l<7; l++){
-					GameObject pt=Instantiate(paintTile, new Vector2(0, 0), transform.rotation)as GameObject;
+					GameObject pt=Instantiate(paintTile, new Vector2(0, 0), transform.rotation);
 					pt.GetComponent<Image>().color = color[paintPallet[i,k,l]];
 					pt.transform.SetParent(layers[i].transform);
 					// Scales the grid tile down by 44/223 so that the 7x7 pattern fits inside the
@@ -300,7 +300,7 @@ public class systemScript : MonoBehaviour {
 			}
 			// The bar width is a share of maxLayerBarWidth; for example 150 points out of 300
 			// gives 50.
-			layerBars[i].GetComponent<RectTransform> ().sizeDelta = new Vector2((float)layerBarPoint[i]/(float)maxLayerBarPoint * maxLayerBarWidth, layerBars[i].GetComponent<RectTransform> ().rect.height);
+			layerBars[i].GetComponent<RectTransform> ().sizeDelta = new Vector2((float)layerBarPoint[i]/maxLayerBarPoint * maxLayerBarWidth, layerBars[i].GetComponent<RectTransform> ().rect.height);
 		}
 	}
 
@@ -322,7 +322,7 @@ public class systemScript : MonoBehaviour {
 		}
 		for (int i=0; i<7; i++) {
 			for(int j=0; j<7; j++){
-				paintTiles[i,j]=Instantiate (paintTile,new Vector2(Screen.width/8+ptWidth*i, Screen.width/8+ptWidth*j), transform.rotation) as GameObject;
+				paintTiles[i,j]=Instantiate (paintTile,new Vector2(Screen.width/8+ptWidth*i, Screen.width/8+ptWidth*j), transform.rotation);
 				paintTiles[i,j].transform.SetParent(paintWindow.transform);
 				paintTiles[i,j].SetActive(false);
 			}

@@ -621,7 +621,7 @@ public class tileScript : MonoBehaviour {
 				fire.GetComponent<ParticleSystem>().Play();
 				// Fire particle lifetime equals the dominant level, so one to three seconds for
 				// levels 1 to 3.
-				fire.GetComponent<ParticleSystem>().startLifetime = (float)finalLevel;
+				fire.GetComponent<ParticleSystem>().startLifetime = finalLevel;
 				break;
 			
 			//水
@@ -629,7 +629,7 @@ public class tileScript : MonoBehaviour {
 				water.GetComponent<ParticleSystem>().Play();
 				// Water lasts four times longer than fire at the same level: level 2 gives a
 				// lifetime of 8.
-				water.GetComponent<ParticleSystem>().startLifetime = (float)(finalLevel*4);
+				water.GetComponent<ParticleSystem>().startLifetime = finalLevel*4;
 				break;
 			
 			//森
