@@ -247,7 +247,7 @@ public class enemyScript : MonoBehaviour {
 		// check finds no slide tile under the enemy.
 		if (flying) {
 
-			transform.transform.position += flyMove;
+			transform.position += flyMove;
 
 			flyingTime--;
 			// Flight lasts flyingTime + 1 frames, because the flag clears only after the counter
@@ -259,7 +259,7 @@ public class enemyScript : MonoBehaviour {
 
 		} else if (slipping) {
 
-			transform.transform.position += slipMove;
+			transform.position += slipMove;
 
 		} else if (type < 10) {
 

@@ -262,8 +262,8 @@ public class systemScript : MonoBehaviour {
 		for (int i=0; i<7; i++) {
 			for (int j=0; j<7; j++) {
 				for (int k=0; k<7; k++) {
-					GameObject g = layerBase.transform.FindChild("layer"+i).transform.FindChild(j+""+k).gameObject;
-					g.gameObject.GetComponent<Image>().color = color[paintPallet[i,j,k]];
+					GameObject g = layerBase.transform.FindChild("layer"+i).FindChild(j+""+k).gameObject;
+					g.GetComponent<Image>().color = color[paintPallet[i,j,k]];
 					// paintLevel sets the usable grid: 6 or more gives 7x7, 4 or 5 gives 5x5, and
 					// anything lower gives 3x3. openPaintView follows the same rule.
 					if (paintLevel >= 6) {
