@@ -74,7 +74,7 @@ public class enemyAttackScript : MonoBehaviour {
                 pow = 350;
                 break;
 
-            //Ramprage
+            //Rampage
             case 6:
                 moveSpd = 0.12f;
                 lifeTime = 120;
@@ -154,7 +154,7 @@ public class enemyAttackScript : MonoBehaviour {
                 break;
             case 71:
                 Vector3 tar = new Vector3(GameObject.Find("Player").transform.position.x, transform.position.y, GameObject.Find("Player").transform.position.z);
-                transform.LookAt(tar); ;
+                transform.LookAt(tar);
                 transform.Translate(Vector3.forward * moveSpd);
                 break;
         }
@@ -163,7 +163,7 @@ public class enemyAttackScript : MonoBehaviour {
         int x = (int)(transform.position.x + 0.5f);
         int y = (int)(transform.position.z + 0.5f);
         if (onArea(x, y)) {
-            int[] type2 = systemScript.tiles[x, y].GetComponent<tileScript>().getTypes();
+            int[] tileTypes = systemScript.tiles[x, y].GetComponent<tileScript>().getTypes();
             bool effective = systemScript.tiles[x, y].GetComponent<tileScript>().baseIsEffective();
 
             for (int i = 0; i < 4; i++) {
@@ -180,23 +180,23 @@ public class enemyAttackScript : MonoBehaviour {
                     // Walls (layer type 1) stop every moving attack. Sand storm and both thunders
                     // pass through them.
                     if (type != 3 && type != 7 && type != 71) {
-                        if (type2[i] == 1) {
+                        if (tileTypes[i] == 1) {
                             destroyObj();
                         }
                     }
                     switch (type) {
                         case 2:
-                            if (type2[i] == 3) {
+                            if (tileTypes[i] == 3) {
                                 destroyObj();
                             }
                             break;
                         case 4:
-                            if (type2[i] == 2) {
+                            if (tileTypes[i] == 2) {
                                 destroyObj();
                             }
                             break;
                         case 6:
-                            if (type2[i] == 5) {
+                            if (tileTypes[i] == 5) {
                                 destroyObj();
                             }
                             break;
