@@ -386,12 +386,12 @@ public class enemyScript : MonoBehaviour {
 			
 		}
 		
-		Vector3 camPos = cam.GetComponent<Camera>().WorldToScreenPoint(transform.position);	
+		Vector3 screenPos = cam.GetComponent<Camera>().WorldToScreenPoint(transform.position);	
 		Vector3 playerPos = cam.GetComponent<Camera>().WorldToScreenPoint(player.transform.position);
 
 
 		// Sets the sprite to face left or right by which side of the player it is on screen.
-		if(camPos.x >= playerPos.x){
+		if(screenPos.x >= playerPos.x){
 			GetComponent<playerScript>().setLR(0);
 		}else{
 			GetComponent<playerScript>().setLR(1);
