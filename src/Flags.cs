@@ -281,8 +281,8 @@ public class Flags : MonoBehaviour {
             case 12:
                 GameObject.Find("Player").transform.position = new Vector3(10, GameObject.Find("Player").transform.position.y, 11);
                 Instantiate(eventObjects[2], new Vector3(9, eventObjects[2].transform.position.y, 11), transform.rotation);
-                // A huge damage value drives hp to 0 through setHp, which opens the game-over
-                // screen as a scripted defeat.
+                // A huge negative damage heals: setHp clamps hp to maxhp, so the player is back
+                // to full after the fight.
                 GameObject.Find("Player").GetComponent<cameraBaseScript>().setHp(-100000);
                 break;
             case 13:
