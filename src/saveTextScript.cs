@@ -18,7 +18,6 @@ public class saveTextScript : MonoBehaviour {
 		if (playing) {
 			// The counter only advances while playing is set.
 			t++;
-		} else {
 		}
 
 	}

@@ -551,8 +551,7 @@ public class systemScript : MonoBehaviour {
 				int a = -3+x+i;
 				int b = -3+z+j;
 				if(0 <= a && a<mapX && 0 <= b && b<mapZ && paintPallet[selectedLayer,i,j] > 0 ){
-					if(tiles[a,b].GetComponent<tileScript>().setTypeLayer(paintPallet[selectedLayer,i,j])){
-					}
+					tiles[a,b].GetComponent<tileScript>().setTypeLayer(paintPallet[selectedLayer,i,j]);
 				}
 			}
 			// Recharging is done inside the outer loop, but it is the same assignment each time,
